@@ -130,7 +130,7 @@ public class Grid : MonoBehaviour
 			// FillLines gives the grid width in cells and FillColumns its height; if PZ is absent
 			// the 6x6 defaults stay.
 			GridDimLine = PZ.FillLines(ref HoroufH, ref IDQuestH, ref LineH, ref ColumnH);
-			GridDimColumn = PZ.FillColumns(ref HoroufV, ref IDQuestV, ref LineV, ref ColumnV);
+			GridDimColumn = PZ.FillColumns(ref HoroufV, ref IDQuestV, ref ColumnV, ref LineV);
 		}
 
 		GridWidth *= Screen.width;
