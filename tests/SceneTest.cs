@@ -15,7 +15,11 @@ public abstract class SceneTest : IDisposable
 
 	protected SceneTest() => Console.SetOut(Printed);
 
-	public void Dispose() => Console.SetOut(console);
+	public void Dispose()
+	{
+		Console.SetOut(console);
+		File.Delete(Prefs);
+	}
 
 	/// <summary>Starts the game as a new run would, with these saved prefs if any are given.</summary>
 	protected void Start(params string[] prefs)
