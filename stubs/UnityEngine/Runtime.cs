@@ -59,8 +59,8 @@ namespace UnityEngine
 		public static float time { get; internal set; }
 	}
 
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-	public enum KeyCode { None = 0, Escape = 27 }
+	public enum TouchPhase { Ended = 3 }
+	public enum KeyCode { Escape = 27 }
 
 	public struct Touch
 	{
@@ -75,7 +75,7 @@ namespace UnityEngine
 		public static bool GetKeyDown(KeyCode key) => EngineHost.keys.Contains(key);
 	}
 
-	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+	public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork = 2 }
 
 	public static class Application
 	{
