@@ -190,25 +190,23 @@ public class GameScene
 		Buttons["rate"].onClick.AddListener(Menu.RateUs);
 		Buttons["sound"].onClick.AddListener(Menu.SwitchSoun);
 		Buttons["exit"].onClick.AddListener(Menu.Exit);
-		for (int i = 0; i < levels.Length; i++)
-		{
-			int level = i;
-			levels[i].onClick.AddListener(() => Menu.LoadLevel(level));
-		}
-		for (int i = 0; i < 3; i++)
-		{
-			int hint = i;
-			Question.InfosButtons[i].onClick.AddListener(() => Question.ShowInfo(hint));
-		}
-		for (int i = 0; i < Keys.m_Buttons.Length; i++)
-		{
-			int key = i;
-			Keys.m_Buttons[i].onClick.AddListener(() => Keys.OnButtonClicked(key));
-		}
+		Wire(levels, Menu.LoadLevel);
+		Wire(Question.InfosButtons, Question.ShowInfo);
+		Wire(Keys.m_Buttons, Keys.OnButtonClicked);
 		Keys.HelpBtn.onClick.AddListener(Zone.RemoveHarf);
 		Buttons["video"].onClick.AddListener(video.ShowVideo);
 		Buttons["watch"].onClick.AddListener(() => Popups[5].SetActive(false));
 		Buttons["watch"].onClick.AddListener(video.AcceptShowVideo);
+	}
+
+	/// <summary>Each button calls the method with its own index.</summary>
+	static void Wire(Button[] buttons, Action<int> click)
+	{
+		for (int i = 0; i < buttons.Length; i++)
+		{
+			int index = i;
+			buttons[i].onClick.AddListener(() => click(index));
+		}
 	}
 
 	static T Data<T>(string file) => JsonSerializer.Deserialize<T>(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Data", file)), new JsonSerializerOptions { IncludeFields = true });

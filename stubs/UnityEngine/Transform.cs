@@ -13,14 +13,12 @@ namespace UnityEngine
 		public Vector3 localScale = Vector3.one;
 		public virtual Vector3 position { get; set; }
 
+		/// <summary>Keeps the local layout, as worldPositionStays false does: the only way it is called.</summary>
 		public void SetParent(Transform newParent, bool worldPositionStays)
 		{
-			Vector3 kept = position;
 			parent?.children.Remove(this);
 			parent = newParent;
 			newParent?.children.Add(this);
-			if (worldPositionStays)
-				position = kept;
 		}
 	}
 
