@@ -532,8 +532,9 @@ public class Grid : MonoBehaviour
 
 	/// <summary>
 	/// Drag handler: a cell joins only if it neighbours the last selected cell in the same word;
-	/// the first neighbour fixes the direction. Re-entering an already selected cell drops it, and
-	/// at one cell or fewer the direction is cleared.
+	/// the first neighbour fixes the direction. Re-entering an already selected cell drops the last
+	/// selected one, so dragging back shortens the selection, and at one cell or fewer the
+	/// direction is cleared.
 	/// </summary>
 	public void AddToSelection(Case _Case)
 	{
@@ -607,8 +608,8 @@ public class Grid : MonoBehaviour
 		{
 			if (NbrElements > 1)
 			{
-				_Case.Selecet(false);
-				SelectedCases.Remove(_Case);
+				SelectedCases[NbrElements - 1].Selecet(false);
+				SelectedCases.RemoveAt(NbrElements - 1);
 				NbrElements--;
 
 				if (NbrElements <= 1)

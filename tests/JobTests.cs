@@ -77,6 +77,9 @@ public class JobTests : SceneTest
 		var screen = Do("drag 2,1 3,1");
 		Assert.Contains("question: picture of فيروز\n", screen);
 		Assert.Contains("line 1: _____\n", screen);
+		Do("back", "drag 0,1 1,1 2,1 1,1");
+		Answer();
+		Assert.Contains("\nزوريف\n", Grid);
 	}
 
 	[Fact]
