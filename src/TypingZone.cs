@@ -368,7 +368,7 @@ public class TypingZone : MonoBehaviour
                 }
             }
         }
-        if(ValidLastChar)// that's mean the last char added
+        if(retVal && ValidLastChar)// that's mean the last char added
         {
             if(correctChars == totalChars)
             {
