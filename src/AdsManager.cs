@@ -80,7 +80,7 @@ public class AdsManager : MonoBehaviour {
 		// Register for ad events.
 		bannerView.OnAdLoaded += this.HandleAdLoaded;
 		bannerView.OnAdFailedToLoad += this.HandleAdFailedToLoad;
-		bannerView.OnAdLoaded += this.HandleAdOpened;
+		bannerView.OnAdOpening += this.HandleAdOpened;
 		bannerView.OnAdClosed += this.HandleAdClosed;
 		bannerView.OnAdLeavingApplication += this.HandleAdLeftApplication;
 		
@@ -141,6 +141,7 @@ public class AdsManager : MonoBehaviour {
 	{
 		if (bannerView != null) {
 			bannerView.Destroy();
+			bannerView = null;
 		}
 	}
 
@@ -181,6 +182,7 @@ public class AdsManager : MonoBehaviour {
 			interstitial.Show();
 		} else if(IntertitialFailed) {
 			IntertitialFailed = false;
+			interstitial.Destroy();
 			RequestInterstitial();
 		}
     }

@@ -3,7 +3,7 @@
 // frames after it was asked: it succeeds while the network is reachable and fails with "Network Error"
 // while it is not. Showing an ad prints it and raises the plugin's events; the game's own handlers
 // do the rest.
-#pragma warning disable CS0067 // events the plugin raises on what this stand-in leaves out (leaving the app, closing a banner)
+#pragma warning disable CS0067 // events the plugin raises on what this stand-in leaves out (leaving the app, opening or closing a banner)
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -81,7 +81,7 @@ namespace GoogleMobileAds.Api
 	{
 		readonly Enum position;
 
-		public event EventHandler<EventArgs> OnAdLoaded, OnAdClosed, OnAdLeavingApplication;
+		public event EventHandler<EventArgs> OnAdLoaded, OnAdOpening, OnAdClosed, OnAdLeavingApplication;
 		public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
 
 		/// <summary>AdPosition stands in the game's part of the plugin, which this assembly can't see.</summary>
