@@ -147,10 +147,9 @@ public class KeyBoard : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Returns the index of the first visible button showing harf, or -1; despite the name it hides
-	/// nothing.
+	/// Returns the index of the first visible button showing harf, or -1.
 	/// </summary>
-	public int RemoveButtonForHarf(string harf)
+	public int FindButtonForHarf(string harf)
 	{
 		for (int i = 0; i < 16; i++)
 		{

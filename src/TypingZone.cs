@@ -424,7 +424,7 @@ public class TypingZone : MonoBehaviour
         {
             // PutCharacter must run before SetShwon, because a revealed box is no longer available
             // and would be skipped.
-            PutCharacter(CorrectHarf, KBoard.RemoveButtonForHarf(CorrectHarf));
+            PutCharacter(CorrectHarf, KBoard.FindButtonForHarf(CorrectHarf));
             if (nCorrectBoxIdx1 != -1)
             {
                 BoxZone1[nCorrectBoxIdx1].SetShwon();
