@@ -38,8 +38,8 @@ public class PuzzleHandler : MonoBehaviour
         ColumnIds = new ColumnStr[Count][];
 
         int i = 0;
-        int next = 0;
-        int CurrNext = 0;
+        int nextLine = 0;
+        int nextColumn = 0;
         for (; i < Count; ++i)
         {
             int nLine = GridDatas.LinesCount[i];
@@ -50,23 +50,23 @@ public class PuzzleHandler : MonoBehaviour
             //filling
             for (int j = 0; j < nLine; ++j)
             {
-                LineIds[i][j].LineId = GridDatas.Lines[next + j];
-                LineIds[i][j].StartId = GridDatas.LinesStartIDs[next + j];
-                LineIds[i][j].NameId = GridDatas.LinesIDs[next + j];
+                LineIds[i][j].LineId = GridDatas.Lines[nextLine + j];
+                LineIds[i][j].StartId = GridDatas.LinesStartIDs[nextLine + j];
+                LineIds[i][j].NameId = GridDatas.LinesIDs[nextLine + j];
             }
 
-            next += nLine;
+            nextLine += nLine;
 
             ColumnIds[i] = new ColumnStr[nColumn];
 
             //filling
             for (int j = 0; j < nColumn; ++j)
             {
-                ColumnIds[i][j].ColumnId = GridDatas.Columns[CurrNext + j];
-                ColumnIds[i][j].StartId = GridDatas.ColumnsStartIDs[CurrNext + j];
-                ColumnIds[i][j].NameId = GridDatas.ColumnsIDs[CurrNext + j];
+                ColumnIds[i][j].ColumnId = GridDatas.Columns[nextColumn + j];
+                ColumnIds[i][j].StartId = GridDatas.ColumnsStartIDs[nextColumn + j];
+                ColumnIds[i][j].NameId = GridDatas.ColumnsIDs[nextColumn + j];
             }
-            CurrNext += nColumn;
+            nextColumn += nColumn;
         }
     }
     private void Update()
@@ -82,14 +82,14 @@ public class PuzzleHandler : MonoBehaviour
     /// Appends without clearing, so entries already in the lists are kept. Returns the current
     /// puzzle's line dimension.
     /// </summary>
-    public int FillLines(ref List<string> _LisNameIDs, ref List<int> _LisQuestLines, ref List<int> _LisLines, ref List<int> _LisStartIDs)
+    public int FillLines(ref List<string> _LisNames, ref List<int> _LisQuestLines, ref List<int> _LisLines, ref List<int> _LisStartIDs)
     {
         int nLines = GridDatas.LinesCount[s_CurrentPuzzle];
         int Dim = GridDatas.LinesDim[s_CurrentPuzzle];
         for (int i = 0; i < nLines; ++i)
         {
             string Name = CelebrityDatas.Names[LineIds[s_CurrentPuzzle][i].NameId];
-            _LisNameIDs.Add(Name);
+            _LisNames.Add(Name);
             _LisQuestLines.Add(LineIds[s_CurrentPuzzle][i].NameId);
             _LisLines.Add(LineIds[s_CurrentPuzzle][i].LineId);
             _LisStartIDs.Add(LineIds[s_CurrentPuzzle][i].StartId);
@@ -97,14 +97,14 @@ public class PuzzleHandler : MonoBehaviour
         return Dim;
     }
 
-    public int FillColumns(ref List<string> _LisNameIDs, ref List<int> _LisQuestColumns, ref List<int> _LisColumns, ref List<int> _LisStartIDs)
+    public int FillColumns(ref List<string> _LisNames, ref List<int> _LisQuestColumns, ref List<int> _LisColumns, ref List<int> _LisStartIDs)
     {
         int nColumns = GridDatas.ColumnsCount[s_CurrentPuzzle];
         int Dim = GridDatas.ColumnsDim[s_CurrentPuzzle];
         for (int i = 0; i < nColumns; ++i)
         {
             string Name = CelebrityDatas.Names[ColumnIds[s_CurrentPuzzle][i].NameId];
-            _LisNameIDs.Add(Name);
+            _LisNames.Add(Name);
             _LisQuestColumns.Add(ColumnIds[s_CurrentPuzzle][i].NameId);
             _LisColumns.Add(ColumnIds[s_CurrentPuzzle][i].ColumnId);
             _LisStartIDs.Add(ColumnIds[s_CurrentPuzzle][i].StartId);
