@@ -16,7 +16,7 @@ public class AdsManager : MonoBehaviour {
 	public static bool IsBannerShown;
 	private bool IntertitialFailed;
 	private int VideoFailed;
-	private float FailedFrame;
+	private float FailedTimer;
 	private bool FirstFrame = true;
 	private GameObject VideoListner;
 
@@ -52,9 +52,9 @@ public class AdsManager : MonoBehaviour {
             RequestBanner();
 			HideBanner();
         }
-		if (FailedFrame > 0.0f) {
-			FailedFrame += Time.deltaTime;
-			if(FailedFrame >= 0.5f)
+		if (FailedTimer > 0.0f) {
+			FailedTimer += Time.deltaTime;
+			if(FailedTimer >= 0.5f)
 			{
 				ShowRewardBasedVideo(VideoListner);
 			}
@@ -207,21 +207,21 @@ public class AdsManager : MonoBehaviour {
 
 		if (rewardBasedVideo.IsLoaded()) {
 			VideoFailed = 0;
-			FailedFrame = 0.0f;
+			FailedTimer = 0.0f;
 			rewardBasedVideo.Show();
 		} else {
 			if(VideoListner != null)
 			{
-				if(FailedFrame >= 0.5f)
+				if(FailedTimer >= 0.5f)
 				{
 					int val = VideoFailed == 0 ? 2 : VideoFailed;
 					VideoListner.SendMessage ("OnRewardedVideoResponse", val);
-					FailedFrame = 0.0f;
+					FailedTimer = 0.0f;
 					VideoFailed = 0;
 				}
 				else
 				{
-					FailedFrame = 0.01f;
+					FailedTimer = 0.01f;
 				}
 			}
 

@@ -32,9 +32,9 @@ public class GameManager : MonoBehaviour {
 
 		if(PlayerPrefs.HasKey("ProgressLevel"))
 		{
-			int progg =  PlayerPrefs.GetInt("ProgressLevel");
-			if(progg > 0) 
-				ProgressLevel = progg;
+			int Progress =  PlayerPrefs.GetInt("ProgressLevel");
+			if(Progress > 0) 
+				ProgressLevel = Progress;
 		}
 	}
 

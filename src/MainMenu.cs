@@ -52,9 +52,9 @@ public class MainMenu : MonoBehaviour
         if (PlayerPrefs.HasKey("IsSoundOn"))
         {
             // A stored -1 means muted. A missing key or any other value keeps sound on.
-            int Sounison = PlayerPrefs.GetInt("IsSoundOn");
+            int StoredSound = PlayerPrefs.GetInt("IsSoundOn");
 
-            if(Sounison == -1)
+            if(StoredSound == -1)
             {
                 BtnSound.sprite = SoundOff;
                 IsSoundOn = -1;

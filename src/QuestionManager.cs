@@ -200,15 +200,15 @@ public class QuestionManager : MonoBehaviour
 	public void ShowInfo(int Id)
 	{
         // Hint 2 costs 40 gold and the other two cost 20; without enough gold a video is offered.
-        int Tmp = 20;
+        int Cost = 20;
         if(Id==2)
         {
-            Tmp = 40;
+            Cost = 40;
         }
 
-        if (GameManager.GoldScore >= Tmp)
+        if (GameManager.GoldScore >= Cost)
         {
-            GameManager.GoldScore -= Tmp;
+            GameManager.GoldScore -= Cost;
             GameManager.SaveGame = true;
             Golds.text = GameManager.GoldScore.ToString();
             InfosButtons[Id].interactable = false;
