@@ -84,7 +84,7 @@ public class TypingZone : MonoBehaviour
                 RectTransform myRect = Zone1.rectTransform;
                 
                 //algorithm to set the middle poin if 5 it revert to  the center
-                float xLeft = (float)(10 - (NbChar1 + NbChar2 + 1)) / 10.0f * (1.0f - 0.0f) * (1.0f / 2.0f);
+                float xLeft = (10 - (NbChar1 + NbChar2 + 1)) / 10.0f * (1.0f - 0.0f) * (1.0f / 2.0f);
                 // xLeft centres L+1 boxes. For 7 letters, xLeft = (10 - 8) / 10 / 2 = 0.1 and
                 // xRight = 0.9.
                 float xRight = 1.0f - xLeft;
@@ -183,7 +183,7 @@ public class TypingZone : MonoBehaviour
 
                 // Each line is centred on its own. For example, 4 letters give xLeft = (10 - 4) /
                 // 10 / 2 = 0.3.
-                float xLeft = ((10 - NbChar1)) / 10.0f * (1.0f - 0.0f) * (1.0f / 2.0f);
+                float xLeft = (10 - NbChar1) / 10.0f * (1.0f - 0.0f) * (1.0f / 2.0f);
                 float xRight = 1.0f - xLeft;
                 Vector2 leftBot = new Vector2(xLeft, 0.51f);
                 Vector2 rightTop = new Vector2(xRight, 1.0f);
@@ -264,7 +264,7 @@ public class TypingZone : MonoBehaviour
 
             RectTransform myRect = Zone1.rectTransform;
 
-            float xLeft = ((10 - NbChar1)) / 10.0f * (1.0f - 0.0f) * (1.0f / 2.0f);
+            float xLeft = (10 - NbChar1) / 10.0f * (1.0f - 0.0f) * (1.0f / 2.0f);
             float xRight = 1.0f - xLeft;
             Vector2 leftBot = new Vector2(xLeft, 0.255f);
             Vector2 rightTop = new Vector2(xRight, 0.745f);
