@@ -108,7 +108,7 @@ public class Grid : MonoBehaviour
 		// Hint reveals are saved per global question: 12 rows of 24 cells, so a global question id
 		// must stay below 12 and a word below 24 letters.
 		CaseSave = new bool[12][];
-		for (int i = 0; i < 12; i++)
+		for (int i = 0; i < CaseSave.Length; i++)
 		{
 			CaseSave[i] = new bool[24];
 			mSaver.LoadBools("CaseSave_" + i, ref CaseSave[i]);
@@ -679,7 +679,7 @@ public class Grid : MonoBehaviour
 					GameManager.SetProgressLevel(GameManager.ProgressLevel + 1);
 					Golds.text = GameManager.GoldScore.ToString();
 					ImageQuestion.ResetSavePref();
-					for (int i = 0; i < 12; i++)
+					for (int i = 0; i < CaseSave.Length; i++)
 					{
 						mSaver.ResetBools("CaseSave_" + i, ref CaseSave[i]);
 					}
