@@ -2,14 +2,14 @@ using System.Linq;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-/// <summary>One test for each job of the game (JOBS.md), played through the example's scene.</summary>
+/// <summary>One test for each job of the game, played through the example's scene.</summary>
 public class JobTests : SceneTest
 {
 	const string Hidden = ".#...\n.#...\n.#...\n.#...\n.#...\n#####\n.#...";
 	const string Revealed = ".ا...\n.م...\n.ك...\n.ل...\n.ث...\nزوريف\n.م...";
 
 	[Fact]
-	public void Job01_StartRestoresTheSavedGameAndFadesTheMenuIn()
+	public void StartRestoresTheSavedGameAndFadesTheMenuIn()
 	{
 		Start("GoldScore=250", "ProgressLevel=2", "IsSoundOn=-1");
 		Assert.StartsWith("screen: menu, sound off, fading\ngold: 250\n", Scene.Show());
@@ -20,7 +20,7 @@ public class JobTests : SceneTest
 	}
 
 	[Fact]
-	public void Job02_MenuButtons()
+	public void MenuButtons()
 	{
 		Start();
 		Assert.Contains("popups: help", Do("help"));
@@ -41,7 +41,7 @@ public class JobTests : SceneTest
 	}
 
 	[Fact]
-	public void Job03_LevelSelect()
+	public void LevelSelect()
 	{
 		Start("ProgressLevel=2");
 		Assert.Contains("levels: **o################\n", Do("play"));
@@ -57,7 +57,7 @@ public class JobTests : SceneTest
 	}
 
 	[Fact]
-	public void Job04_GridIsDrawnFromTheLevelData()
+	public void GridIsDrawnFromTheLevelData()
 	{
 		Start();
 		Do("play", "level 0");
@@ -68,7 +68,7 @@ public class JobTests : SceneTest
 	}
 
 	[Fact]
-	public void Job05_DraggingTwoCellsOfAWordOpensItsQuestion()
+	public void DraggingTwoCellsOfAWordOpensItsQuestion()
 	{
 		Start();
 		Do("play", "level 0");
@@ -83,7 +83,7 @@ public class JobTests : SceneTest
 	}
 
 	[Fact]
-	public void Job06_QuestionPanel()
+	public void QuestionPanel()
 	{
 		Start("ProgressLevel=5");
 		var screen = Do("play", "level 5", "drag 0,1 1,1");
@@ -95,7 +95,7 @@ public class JobTests : SceneTest
 	}
 
 	[Fact]
-	public void Job07_AnsweringWithTheKeys()
+	public void AnsweringWithTheKeys()
 	{
 		Start();
 		string keys = Do("play", "level 0", "drag 0,1 1,1").Split("line 1: _____\n")[1];
@@ -114,7 +114,7 @@ public class JobTests : SceneTest
 	}
 
 	[Fact]
-	public void Job08_HintsCostGoldAndStayBought()
+	public void HintsCostGoldAndStayBought()
 	{
 		Start("GoldScore=70");
 		Do("play", "level 0", "drag 0,1 1,1");
@@ -129,7 +129,7 @@ public class JobTests : SceneTest
 	}
 
 	[Fact]
-	public void Job09_RevealingALetter()
+	public void RevealingALetter()
 	{
 		Start("GoldScore=30");
 		Do("play", "level 0", "drag 0,1 1,1");
@@ -144,7 +144,7 @@ public class JobTests : SceneTest
 	}
 
 	[Fact]
-	public void Job10_BackFromTheQuestionAndFromTheGrid()
+	public void BackFromTheQuestionAndFromTheGrid()
 	{
 		Start();
 		Do("play", "level 0", "drag 0,1 1,1");
@@ -158,7 +158,7 @@ public class JobTests : SceneTest
 	}
 
 	[Fact]
-	public void Job11_FinishingALevel()
+	public void FinishingALevel()
 	{
 		Start();
 		Do("play", "level 0", "drag 1,3 1,2", "letter", "back");
@@ -174,7 +174,7 @@ public class JobTests : SceneTest
 	}
 
 	[Fact]
-	public void Job12_RewardedVideo()
+	public void RewardedVideo()
 	{
 		Start();
 		Do("offline", "online", "play", "level 0", "drag 0,1 1,1", "video");
@@ -187,7 +187,7 @@ public class JobTests : SceneTest
 	}
 
 	[Fact]
-	public void Job13_BackClosesTheFirstOpenPopupOnly()
+	public void BackClosesTheFirstOpenPopupOnly()
 	{
 		Start();
 		var screen = Do("help", "offline", "rate", "back");
@@ -196,7 +196,7 @@ public class JobTests : SceneTest
 	}
 
 	[Fact]
-	public void Job14_SavedProgressComesBackAtTheNextStart()
+	public void SavedProgressComesBackAtTheNextStart()
 	{
 		Start();
 		Do("play", "level 0", "drag 0,1 1,1");
@@ -210,14 +210,14 @@ public class JobTests : SceneTest
 	}
 
 	[Fact]
-	public void Job15_HintTextsScaleToTheScreen()
+	public void HintTextsScaleToTheScreen()
 	{
 		Start();
 		Assert.Equal(44, Scene.Question.InfosTexts[0].fontSize);
 	}
 
 	[Fact]
-	public void Job16_AdsAreRequestedAtStartAndAgainAfterShowing()
+	public void AdsAreRequestedAtStartAndAgainAfterShowing()
 	{
 		Start();
 		Do("wait 0");
